@@ -43,6 +43,7 @@ public class GameTests
         Console.SetOut(_out);
         Console.SetIn(new Keyboard(steps));
         Program.Main(new[] { scene });
+        Assert.DoesNotContain("exception", _out.ToString());
         return _out.ToString();
     }
 
@@ -203,7 +204,9 @@ public class GameTests
     {
         Play("GameScene", "wait 4.1\nmouse 1920 1080\nwait 0.1\nscreen");
         Assert.Equal((8f, 4f), (One("Pointer").X, One("Pointer").Y));
-        Play("GameScene", "wait 4.1\nmouse 0 0\nwait 0.1\nclick", Mouse(-2, -2), "click\nwait 2\nscreen");
+        Shown corner = null;
+        Play("GameScene", "wait 4.1\nmouse 0 0\nwait 0.1\nclick\nscreen", () => { corner = One("Pointer"); return Mouse(-2, -2) + "\nclick\nwait 2\nscreen"; });
+        Assert.Equal((-8f, -4f), (corner.X, corner.Y));
         Assert.Equal((-2f, -2f), (One("Pointer").X, One("Pointer").Y));
         Assert.Equal((-4f, 0f), (One("Player1").X, One("Player1").Y));
         Assert.Contains("LineRenderer off", One("Pointer").State);
