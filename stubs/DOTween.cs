@@ -7,8 +7,8 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InOutSine, InOutQuad }
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum Ease { Unset, InOutSine, InOutQuad }
+    public enum RotateMode { FastBeyond360 }
 
     public class Tween
     {

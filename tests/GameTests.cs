@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -37,7 +36,6 @@ public class GameTests
 
     string Play(string scene, params object[] steps)
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         UnityEngine.Random.InitState(3);
         _out.GetStringBuilder().Clear();
         Console.SetOut(_out);
