@@ -28,7 +28,7 @@ public class PlayerMover : MonoBehaviour
 
     public void Pause()
     {
-        // Stops tweens targeting the transform, which includes the move tween.
-        transform.DOKill();
+        // Killing the sequence stops the move tween inside it.
+        _sequence.Kill();
     }
 }

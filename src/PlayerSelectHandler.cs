@@ -45,7 +45,9 @@ public class PlayerSelectHandler : MonoBehaviour, ISelectAble
         // Deselecting only clears the flag; the squash plays only on selection.
         if (!_isSelected) return;
 
-        // Vertical squash as feedback when selected.
+        // Vertical squash as feedback when selected. A running squash is completed first, so the new
+        // one starts and ends at the rest scale.
+        transform.DOComplete();
         transform.DOPunchScale(-Vector3.up * 0.3f, 0.28f, 12, 1f).SetEase(Ease.InOutSine);
     }
 

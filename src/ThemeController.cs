@@ -43,11 +43,14 @@ public class ThemeController : MonoBehaviour
 
     IEnumerator LeftClickActionCoroutine()
     {
-        // Integer ranges exclude the top, so red and blue are 0–9 and green 0–4; all zero makes
-        // max zero and the divisions not finite.
-        GameManager.themeRed = Random.Range(0, 10);
-        GameManager.themeGreen = Random.Range(0, 5);
-        GameManager.themeBlue = Random.Range(0, 10);
+        // Integer ranges exclude the top, so red and blue are 0–9 and green 0–4; all zero is
+        // drawn again, as max would be zero and the divisions not finite.
+        do
+        {
+            GameManager.themeRed = Random.Range(0, 10);
+            GameManager.themeGreen = Random.Range(0, 5);
+            GameManager.themeBlue = Random.Range(0, 10);
+        } while (GameManager.themeRed + GameManager.themeGreen + GameManager.themeBlue == 0);
         _bottle.SetActive(true);
         float max = maxElement(GameManager.themeRed, GameManager.themeGreen, GameManager.themeBlue);
         _waterSprite.DOColor(new Color(GameManager.themeRed / max, GameManager.themeGreen / max, GameManager.themeBlue / max, 0.8f), 0f);

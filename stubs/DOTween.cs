@@ -16,7 +16,7 @@ namespace DG.Tweening
         internal float duration, elapsed;
         internal Ease ease;
         internal Action<float> apply;
-        internal bool killed, nested;
+        internal bool killed;
         internal bool Dead => killed || target is UnityEngine.Object o && o == null;
 
         public virtual void Kill() => killed = true;
@@ -40,14 +40,15 @@ namespace DG.Tweening
 
     public class Tweener : Tween { }
 
-    /// <summary>Plays its tweens one after another; they stay listed for DOKill and DOComplete.</summary>
+    /// <summary>Plays its tweens one after another; they leave the active list, so DOKill and DOComplete of
+    /// their target don't reach them.</summary>
     public class Sequence : Tween
     {
         readonly List<Tween> _tweens = new List<Tween>();
 
         public Sequence Append(Tween tween)
         {
-            tween.nested = true;
+            DOTween.active.Remove(tween);
             _tweens.Add(tween);
             return this;
         }
@@ -63,7 +64,6 @@ namespace DG.Tweening
             while (_tweens.Count > 0)
             {
                 if (!_tweens[0].Dead && !_tweens[0].Step(dt)) return false;
-                DOTween.active.Remove(_tweens[0]);
                 _tweens.RemoveAt(0);
                 dt = 0;
             }
@@ -103,7 +103,7 @@ namespace DG.Tweening
         {
             foreach (var tween in active.ToList())
             {
-                if (tween.Dead || !tween.nested && tween.Step(dt)) active.Remove(tween);
+                if (tween.Dead || tween.Step(dt)) active.Remove(tween);
             }
         }
 

@@ -140,6 +140,10 @@ public class GameTests
         Assert.DoesNotContain("scene GameScene", _out.ToString());
         Play("ThemeScene", "wait 0.1\nclick\nwait 5");
         Assert.Contains("4.12 scene GameScene", _out.ToString());
+        // Seed 328 draws 0/0/0 first.
+        Play("ThemeScene", "wait 0.1", () => { UnityEngine.Random.InitState(328); return "click\nwait 1\nscreen"; });
+        Assert.NotEqual(0, GameManager.themeRed + GameManager.themeGreen + GameManager.themeBlue);
+        Assert.Contains(Rgba(Scaled(GameManager.themeRed, GameManager.themeGreen, GameManager.themeBlue), 0.8f), One("Water").State);
     }
 
     [Fact]
@@ -195,6 +199,8 @@ public class GameTests
         Assert.Contains("LineRenderer off", One("Pointer").State);
         Play("GameScene", "wait 4.1", Mouse(-4, 0), "click", Mouse(-4, -2), "click\nwait 1.05\nscreen");
         Assert.Equal(-2, One("Player1").Y);
+        Play("GameScene", "wait 4.1", Mouse(-4, 0), "click", Mouse(-4, -2), "click\nwait 0.5", Mouse(-4, -1), "click\nwait 1\nscreen");
+        Assert.InRange(One("Player1").Y, -1.5f, -1);
     }
 
     [Fact]
