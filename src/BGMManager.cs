@@ -10,7 +10,7 @@ public class BGMManager : MonoBehaviour
 {
     [SerializeField] float _fadeTime = 1f;
     [SerializeField] List<AudioClip> _bgms;
-    List<AudioSource> _audioSoueces;
+    List<AudioSource> _audioSources;
     [SerializeField] List<float> _requireWaterLevels;
     int _currentLevel;
     // Start is called before the first frame update
@@ -18,11 +18,11 @@ public class BGMManager : MonoBehaviour
     {
         // Needs at least as many AudioSources on this object as clips; all start together so
         // layers stay aligned.
-        _audioSoueces = GetComponents<AudioSource>().ToList();
+        _audioSources = GetComponents<AudioSource>().ToList();
         for (int i = 0; i < _bgms.Count; i++)
         {
-            _audioSoueces[i].clip = _bgms[i];
-            _audioSoueces[i].Play();
+            _audioSources[i].clip = _bgms[i];
+            _audioSources[i].Play();
         }
         PlayBGM(0);
     }
@@ -55,11 +55,11 @@ public class BGMManager : MonoBehaviour
         {
             if(i > level)
             {
-                _audioSoueces[i].DOFade(0f, fadeTime);
+                _audioSources[i].DOFade(0f, fadeTime);
             }
             else
             {
-                _audioSoueces[i].DOFade(1f, fadeTime);
+                _audioSources[i].DOFade(1f, fadeTime);
             }
         }
     }

@@ -22,8 +22,8 @@ public class PlayerMover : MonoBehaviour
         _sequence = DOTween.Sequence();
 
         // Duration is half the distance in seconds, e.g. 4 units takes 2 s.
-        float duration = Vector2.Distance(toPosition, transform.position);
-        _sequence.Append(transform.DOMove(toPosition, duration * 0.5f).SetEase(Ease.InOutQuad));
+        float distance = Vector2.Distance(toPosition, transform.position);
+        _sequence.Append(transform.DOMove(toPosition, distance * 0.5f).SetEase(Ease.InOutQuad));
     }
 
     public void Pause()
