@@ -40,6 +40,6 @@ public class MouseInput : MonoBehaviour, IPlayerInput
         //PointingPositionAction
         Vector3 mousePosition = Input.mousePosition;
         // Needs a camera tagged MainCamera; the pointer is converted to world space each frame.
-        PointerPositionReactive2D.Value = (Vector2)Camera.main.ScreenToWorldPoint(mousePosition);
+        PointerPositionReactive2D.Value = Camera.main.ScreenToWorldPoint(mousePosition);
     }
 }
